@@ -77,8 +77,7 @@ public class Score_multi : MonoBehaviour {
 		//reset score
 		if (GameObject.Find ("NetworkManager").GetComponent<mainmenu>().gameReset){
 			score = 0;
-			// The label is set to 0 but Scoretext is left as it was, so the RPCs below send the
-			// old text.
+			Scoretext = score.ToString ();
 			GetComponent<TextMesh>().text = score.ToString ();
 			Debug.Log (GetComponent<TextMesh>().text);
 			if (networkView.isMine){
