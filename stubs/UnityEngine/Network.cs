@@ -60,8 +60,7 @@ namespace UnityEngine
 			string view = id;
 			System.Action<Machine> deliver = target => target.Run(() =>
 			{
-				foreach (var b in target.objects.Where(o => o.GetComponent<NetworkView>()?.id == view).Take(1)
-					.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+				foreach (var b in target.Viewed(view)?.components.OfType<MonoBehaviour>().ToList() ?? new List<MonoBehaviour>())
 					if (Machine.Method(b.GetType(), name)?.IsDefined(typeof(RPC), false) == true) Machine.Send(b, name, args);
 			});
 			var targets = mode == RPCMode.Server ? new[] { sender.server }.Where(s => s != null)
@@ -166,12 +165,11 @@ namespace UnityEngine
 					var values = new List<Vector3>();
 					Machine.Send(writer, "OnSerializeNetworkView", new BitStream(values, true), new NetworkMessageInfo());
 					foreach (var other in machine.Game.Where(m => m != machine).ToList())
-						foreach (var copy in other.objects.Where(o => o.GetComponent<NetworkView>()?.id == view.id))
-							other.Run(() =>
-							{
-								var reader = copy.components.FirstOrDefault(c => c.GetType() == writer.GetType());
-								if (reader != null) Machine.Send((MonoBehaviour)reader, "OnSerializeNetworkView", new BitStream(values, false), new NetworkMessageInfo());
-							});
+						other.Run(() =>
+						{
+							var reader = other.Viewed(view.id)?.components.FirstOrDefault(c => c.GetType() == writer.GetType());
+							if (reader != null) Machine.Send((MonoBehaviour)reader, "OnSerializeNetworkView", new BitStream(values, false), new NetworkMessageInfo());
+						});
 				}
 		}
 	}

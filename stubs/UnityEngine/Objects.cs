@@ -148,6 +148,9 @@ namespace UnityEngine
 			return root;
 		}
 
+		/// <summary>This player's object whose NetworkView has that id, or null.</summary>
+		internal GameObject Viewed(string id) => objects.FirstOrDefault(o => o.GetComponent<NetworkView>()?.id == id);
+
 		/// <summary>The players of this one's game; itself alone before it hosts or joins.</summary>
 		internal IEnumerable<Machine> Game => server == null ? new[] { this } : server.clients.Prepend(server);
 
