@@ -106,7 +106,8 @@ public class Session
 		machine.Add(Box("true", new Vector3(-5, 0, -5), new Vector3(3, 1, 3), true));
 		machine.Add(Box("false", new Vector3(5, 0, -5), new Vector3(3, 1, 3), true));
 		machine.Add(Box("reset_plane", new Vector3(0, -10, 0), new Vector3(200, 1, 200), true));
-		// The device is held at rest for this game.
+		// The device has an accelerometer and is held at rest for this game.
+		machine.Accelerometer = true;
 		machine.Acceleration = new Vector3(0, -0.3f, -0.95f);
 	}
 

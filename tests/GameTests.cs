@@ -93,11 +93,11 @@ player 1";
 	}
 
 	[Fact]
-	public void RefreshHostsBeforeAnyHostKeepsPollingUntilOneStarts()
+	public void RefreshHostsBeforeAnyHostCanBePressedAgainOnceOneStarts()
 	{
 		var s = Play("player 2\nclick Refresh Hosts\nwait 0.5");
 		Assert.DoesNotContain("button: Obdaria", Player(s, 2).Drawn);
-		Play("player 1\nclick Start Server\nwait 0.1", session: s);
+		Play("player 1\nclick Start Server\nplayer 2\nclick Refresh Hosts\nwait 0.1", session: s);
 		Assert.Contains("button: Obdaria", Player(s, 2).Drawn);
 	}
 
@@ -142,6 +142,15 @@ player 1";
 		Assert.Equal(Position(s, 1).x, Position(s, 2).x, 1);
 		Assert.Equal(Position(s, 1).z, Position(s, 2).z, 1);
 		Assert.Equal(0f, Position(s, 2, 1).x, 2);
+
+		// With no accelerometer only the keys move the figure.
+		var desktop = new Session(false, TextWriter.Null);
+		Player(desktop, 1).Accelerometer = false;
+		Player(desktop, 1).Acceleration = Vector3.zero;
+		Play(Join + "\nwait 0.5", session: desktop);
+		Assert.Equal(0f, Position(desktop, 1).z, 2);
+		Play("hold W 0.5\nwait 0.1", session: desktop);
+		Assert.Equal(5f, Position(desktop, 1).z, 2);
 	}
 
 	[Fact]
@@ -155,6 +164,7 @@ player 1";
 		// A Week7 question drops the figure in from height 7; there it does not jump.
 		Play("click Week7\nwait 0.02", session: s);
 		Assert.InRange(Position(s, 1).y, 6.9f, 7f);
+		Assert.InRange(Position(s, 2, 1).y, 6.9f, 7f);
 		Play("wait 3\nhold Space 0.5", session: s);
 		Assert.Equal(0.46f, Position(s, 1).y, 2);
 	}
@@ -162,15 +172,19 @@ player 1";
 	[Fact]
 	public void PlayerResetAndTheResetPlanePutTheFigureBackOnTheBoard()
 	{
-		var s = Play(Join + "\nclick Player Reset");
+		var s = Play(Join + "\nclick Player Reset\nplayer 2\nclick Player Reset");
 		Assert.Equal(3f, Position(s, 1).y, 2);
 		Assert.InRange(Position(s, 1).x, -3f, 3f);
+		Assert.Equal(3f, Position(s, 2, 1).y, 2);
 
+		// Player 2 walks off the board; only its own figure is put back.
 		Play("wait 2\nhold A 2", session: s);
-		Assert.True(Position(s, 1).y < 0);
+		Assert.True(Position(s, 2, 1).y < 0);
+		var host = Position(s, 1);
 		Play("wait 4", session: s);
-		Assert.Equal(0.46f, Position(s, 1).y, 2);
-		Assert.InRange(Position(s, 1).x, -3f, 3f);
+		Assert.Equal(0.46f, Position(s, 2, 1).y, 2);
+		Assert.InRange(Position(s, 2, 1).x, -3f, 3f);
+		Assert.Equal(host, Position(s, 1));
 	}
 
 	[Fact]
@@ -228,6 +242,10 @@ player 1";
 		Play("player 1\nclick Back to Menu\nclick Week3\nwait 0.1", session: s);
 		Assert.All(new[] { 1, 2 }, p => Assert.Equal("0", Text(s, p, "score", 0)));
 		Assert.Equal(0, host.PlayerTotalScore);
+		// Every figure counts from 0 again.
+		Play("wait 29", session: s);
+		Assert.All(new[] { 1, 2 }, p => Assert.Equal(new[] { "score:1", "score:1" }, new[] { Text(s, p, "score", 0), Text(s, p, "score", 1) }));
+		Assert.Equal(1, client.PlayerTotalScore);
 	}
 
 	[Fact]

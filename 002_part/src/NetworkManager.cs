@@ -142,12 +142,20 @@ public class NetworkManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Keeps polling each frame until at least one host comes back; an empty result leaves the
-		// refresh running and hostList unchanged.
+		// Takes the list once at least one host comes back; an empty answer ends the refresh in
+		// OnMasterServerEvent, so Refresh Hosts can ask again.
 		if (isRefreshingHostList && MasterServer.PollHostList().Length > 0){
 			isRefreshingHostList = false;
             hostList = MasterServer.PollHostList();
 
+		}
+	}
+	
+	void OnMasterServerEvent(MasterServerEvent msEvent)
+	{
+		if (msEvent == MasterServerEvent.HostListReceived){
+			isRefreshingHostList = false;
+			hostList = MasterServer.PollHostList();
 		}
 	}
 	

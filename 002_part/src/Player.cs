@@ -61,6 +61,7 @@ public class Player : MonoBehaviour {
 	
 	void Awake(){
 	    lastSynchronizationTime = Time.time;
+	    isMobile = SystemInfo.supportsAccelerometer;
 	}
 	
 	void Update()
@@ -86,20 +87,19 @@ public class Player : MonoBehaviour {
 		}
 		
 		//reset player position if a question is wrong and question is true/false
-		if (GameObject.Find ("NetworkManager").GetComponent<mainmenu>().NewTrueFalsePlayerReset && GameObject.Find ("NetworkManager").GetComponent<mainmenu>().Gamestate == "showQuestion"){
+		if (networkView.isMine && GameObject.Find ("NetworkManager").GetComponent<mainmenu>().NewTrueFalsePlayerReset && GameObject.Find ("NetworkManager").GetComponent<mainmenu>().Gamestate == "showQuestion"){
 			// Only in the Week7 group, only figures below height 3 are moved, and they drop back
 			// in from height 7.
 			if (rigidbody.position.y < 3 && GameObject.Find ("NetworkManager").GetComponent<mainmenu>().CurrentQuizGroup == "Week7")
 				rigidbody.MovePosition (new Vector3(Random.Range(-5f,5f), 7, Random.Range(-5f,5f)));
-			// Cleared after the first figure handles it, so one request resets one figure per
-			// frame.
+			// Only the own figure handles it, then clears it.
 			GameObject.Find ("NetworkManager").GetComponent<mainmenu>().NewTrueFalsePlayerReset = false;
 		}
 	}
 
 	void OnGUI(){
-		if (GUI.Button (new Rect(10,20,100,30), "Player Reset") || GameObject.Find ("NetworkManager").GetComponent<mainmenu>().playerReset){
-			// The shared flag is cleared by whichever figure sees it first.
+		if (networkView.isMine && (GUI.Button (new Rect(10,20,100,30), "Player Reset") || GameObject.Find ("NetworkManager").GetComponent<mainmenu>().playerReset)){
+			// Only the own figure is reset, and it clears the shared flag.
 			GameObject.Find ("NetworkManager").GetComponent<mainmenu>().playerReset = false;
 			rigidbody.MovePosition (new Vector3(Random.Range(-3f,3f), 3, Random.Range(-3f,3f)));			
 		}

@@ -72,7 +72,7 @@ public class Score : MonoBehaviour {
 		}
 		
 		//Player reset
-		if (other.gameObject.name == "reset_plane"){
+		if (other.gameObject.name == "reset_plane" && networkView.isMine){
 			GameObject.Find ("NetworkManager").GetComponent<mainmenu>().playerReset = true;
 		}
 		

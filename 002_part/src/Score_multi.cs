@@ -86,8 +86,6 @@ public class Score_multi : MonoBehaviour {
 			}
 			networkView.RPC("UpdateName1",RPCMode.AllBuffered,Scoretext);
 			GameObject.Find ("NetworkManager").GetComponent<mainmenu>().PlayerTotalScore = score;
-			
-			GameObject.Find ("NetworkManager").GetComponent<mainmenu>().gameReset = false;
 		}
 		// Keeps showing 0 while the score is zero, which overrides any received text.
 		if (score == 0){

@@ -47,6 +47,7 @@ public class mainmenu : MonoBehaviour {
 
 	private List<Dictionary<string, string>> quiz;
 	private float timer;
+	private bool resetSeen;
 
 	void Start () {
 		style1.fontSize = 20;
@@ -55,6 +56,9 @@ public class mainmenu : MonoBehaviour {
 
 	// Every player runs the quiz's timers itself.
 	void Update () {
+		// A reset stays up for one frame, so that every figure sees it.
+		gameReset = gameReset && !resetSeen;
+		resetSeen = gameReset;
 		if (MenuState == 3 || MenuState == 4){
 			timer -= Time.deltaTime;
 			if (timer <= 0 && MenuState == 3){
@@ -116,7 +120,7 @@ public class mainmenu : MonoBehaviour {
 		CurrentQuizGroup = group;
 		quiz = Lists()[System.Array.IndexOf(groups, group)];
 		PlayerAnswerRecord = new int[quiz.Count];
-		// The figures' Score clears itself, then this flag.
+		// The figures' Score clears itself; Update clears this flag after a frame.
 		gameReset = true;
 		ShowQuestion (0);
 	}

@@ -88,4 +88,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) => Machine.Current.Keys.Contains(key);
 		public static Vector3 acceleration => Machine.Current.Acceleration;
 	}
+
+	public static class SystemInfo
+	{
+		public static bool supportsAccelerometer => Machine.Current.Accelerometer;
+	}
 }

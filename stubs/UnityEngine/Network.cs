@@ -12,6 +12,8 @@ namespace UnityEngine
 
 	public enum RPCMode { Server, Others, All, OthersBuffered, AllBuffered }
 
+	public enum MasterServerEvent { HostListReceived }
+
 	public struct NetworkMessageInfo
 	{
 	}
@@ -180,9 +182,14 @@ namespace UnityEngine
 		public static void RegisterHost(string gameTypeName, string gameName) =>
 			Machine.Current.world.hosts.Add(new HostData { gameName = gameName, type = gameTypeName, server = Machine.Current });
 
-		public static void RequestHostList(string gameTypeName) => Machine.Current.hostType = gameTypeName;
+		/// <summary>Answers at once: the hosts of that type now, which PollHostList gives until the next request.</summary>
+		public static void RequestHostList(string gameTypeName)
+		{
+			var player = Machine.Current;
+			player.hostList = player.world.hosts.Where(h => h.type == gameTypeName).ToArray();
+			player.Broadcast(player.objects.ToList(), "OnMasterServerEvent", MasterServerEvent.HostListReceived);
+		}
 
-		public static HostData[] PollHostList() =>
-			Machine.Current.world.hosts.Where(h => Machine.Current.hostType != null && h.type == Machine.Current.hostType).ToArray();
+		public static HostData[] PollHostList() => Machine.Current.hostList;
 	}
 }

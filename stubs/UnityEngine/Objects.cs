@@ -123,12 +123,14 @@ namespace UnityEngine
 		internal Machine server;
 		internal readonly List<Machine> clients = new List<Machine>();
 		internal readonly List<System.Action<Machine>> buffer = new List<System.Action<Machine>>();
-		internal string hostType;
+		internal HostData[] hostList = new HostData[0];
 		internal float time;
 		internal List<string> drawing = new List<string>();
 		internal int fields;
 
 		public readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
+		/// <summary>Whether the device has an accelerometer, and what it reads.</summary>
+		public bool Accelerometer;
 		public Vector3 Acceleration;
 		/// <summary>The caption of the button to press in the next frame.</summary>
 		public string Click;
