@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The lobby's character pick: CharacterID, Character1 and Character2 as the NetworkManager
 /// component on the "NetworkManager" object holds them.
@@ -5,11 +7,11 @@
 public static class PlayerInfo
 {
     public static int CharacterID { get { return Lobby().CharacterID; } }
-    public static global::UnityEngine.Texture Character1 { get { return Lobby().Character1; } }
-    public static global::UnityEngine.Texture Character2 { get { return Lobby().Character2; } }
+    public static Texture Character1 { get { return Lobby().Character1; } }
+    public static Texture Character2 { get { return Lobby().Character2; } }
 
-    static global::NetworkManager Lobby()
+    static NetworkManager Lobby()
     {
-        return global::UnityEngine.GameObject.Find("NetworkManager").GetComponent<global::NetworkManager>();
+        return GameObject.Find("NetworkManager").GetComponent<NetworkManager>();
     }
 }
