@@ -112,9 +112,9 @@ public class Chat : MonoBehaviour {
 	}
 
 	[RPC]
-	void EnableChat(bool text)
+	void EnableChat(bool display)
 	{
-		DisplayChat = text;
+		DisplayChat = display;
 	}
 
 	}

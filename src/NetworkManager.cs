@@ -189,15 +189,15 @@ public class NetworkManager : MonoBehaviour {
 
 	
 	[RPC]
-	void UpdatePlayerName(string text1111)
+	void UpdatePlayerName(string playerName)
  	{ 
-		GameObject.Find ("label").GetComponent<TextMesh> ().text = text1111;
+		GameObject.Find ("label").GetComponent<TextMesh> ().text = playerName;
   	} 
 	
 	[RPC]
-	void UpdatePlayerChar(int text1111)
+	void UpdatePlayerChar(int characterID)
  	{ 
-		GameObject.Find ("Plane").GetComponent<Playerchar> ().CharacterID = text1111;
+		GameObject.Find ("Plane").GetComponent<Playerchar> ().CharacterID = characterID;
   	} 
 	
 }

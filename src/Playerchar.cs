@@ -62,9 +62,9 @@ public class Playerchar : MonoBehaviour {
 	}
 
 	[RPC]
-	void UpdateChar(int text1111)
+	void UpdateChar(int characterID)
  	{ 
-		GetComponent<Playerchar>().CharacterID = text1111;      
+		GetComponent<Playerchar>().CharacterID = characterID;      
   	} 
 	
 

@@ -103,25 +103,25 @@ public class Score : MonoBehaviour {
 	
 
 	[RPC]
-	void UpdateName1(string text1111)
+	void UpdateName1(string scoreText)
  	{ 
 
-		Scoretext = text1111; 
+		Scoretext = scoreText; 
 
   	} 
 	
 	[RPC]
-	void UpdateName3(int text1111)
+	void UpdateName3(int playertype)
  	{ 
-		GetComponent<Score>().Playertype = text1111;      
+		GetComponent<Score>().Playertype = playertype;      
   	} 
 	
 	
 
 	[RPC]
-	void UpdateQuizState(string text1111)
+	void UpdateQuizState(string gamestate)
  	{ 
-		Gamestate = text1111;      
+		Gamestate = gamestate;      
   	} 
 	
 

@@ -96,26 +96,26 @@ public class Score_multi : MonoBehaviour {
 	
 
 	[RPC]
-	void UpdateName1(string text1111)
+	void UpdateName1(string scoreText)
  	{ 
 
-		GetComponent<TextMesh>().text = text1111; 
+		GetComponent<TextMesh>().text = scoreText; 
 
   	} 
 	
 	[RPC]
-	void UpdateName3(int text1111)
+	void UpdateName3(int playertype)
  	{ 
 		// Writes to a Score component, so this object must carry one as well.
-		GetComponent<Score>().Playertype = text1111;      
+		GetComponent<Score>().Playertype = playertype;      
   	} 
 	
 	
 
 	[RPC]
-	void UpdateQuizState(string text1111)
+	void UpdateQuizState(string gamestate)
  	{ 
-		Gamestate = text1111;      
+		Gamestate = gamestate;      
   	} 
 	
 

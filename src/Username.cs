@@ -20,9 +20,9 @@ public class Username : MonoBehaviour {
 	}
 
 	[RPC]
-	void UpdateName1(string text1111)
+	void UpdateName1(string playerName)
  	{ 
-		GetComponent<TextMesh>().text = text1111;      
+		GetComponent<TextMesh>().text = playerName;      
   	} 
 	
 

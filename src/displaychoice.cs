@@ -13,7 +13,7 @@ public class displaychoice : MonoBehaviour {
 		// choiceindex picks which of the three coloured choice texts this label shows; any other
 		// value leaves the text unchanged.
 		if (choiceindex == "yellowchoice"){
-			GetComponent<TextMesh>().text = GameObject.Find ("NetworkManager").GetComponent<mainmenu>().currentYellowChocie;
+			GetComponent<TextMesh>().text = GameObject.Find ("NetworkManager").GetComponent<mainmenu>().currentYellowChoice;
 		}
 		
 		if (choiceindex == "redchoice"){

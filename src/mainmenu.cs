@@ -27,7 +27,7 @@ public class mainmenu : MonoBehaviour {
 	public int CurrentQuiz;
 
 	public string Answer;
-	public string currentYellowChocie;
+	public string currentYellowChoice;
 	public string currentRedChoice;
 	public string currentGreenChoice;
 
@@ -137,7 +137,7 @@ public class mainmenu : MonoBehaviour {
 	{
 		CurrentQuiz = n;
 		Answer = quiz[n]["answer"];
-		currentYellowChocie = Choice(n, "yellowchoice");
+		currentYellowChoice = Choice(n, "yellowchoice");
 		currentRedChoice = Choice(n, "redchoice");
 		currentGreenChoice = Choice(n, "greenchoice");
 		AnswerCheck = 0;
