@@ -52,7 +52,7 @@ public class Score : MonoBehaviour {
 			Currentquestion = GameObject.Find ("NetworkManager").GetComponent<mainmenu>().CurrentQuiz;
 			Answer = GameObject.Find ("NetworkManager").GetComponent<mainmenu>().Answer;	
 			// Only the owner scores, so each point is counted once and then sent out.
-			if (other.gameObject.name == Answer.ToString () && networkView.isMine){
+			if (other.gameObject.name == Answer && networkView.isMine){
 	       	score = score + 1;	
 				// Indexed by the question number; it needs an entry for every CurrentQuiz value.
 				GameObject.Find ("NetworkManager").GetComponent<mainmenu>().PlayerAnswerRecord[Currentquestion] = 1;

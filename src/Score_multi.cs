@@ -47,7 +47,7 @@ public class Score_multi : MonoBehaviour {
 			Currentquestion = GameObject.Find ("NetworkManager").GetComponent<mainmenu>().CurrentQuiz;
 			Answer = GameObject.Find ("NetworkManager").GetComponent<mainmenu>().Answer;	
 			// Also runs on remote copies, so their score goes up locally without an RPC.
-			if (other.gameObject.name == Answer.ToString ()){
+			if (other.gameObject.name == Answer){
 	       	score = score + 1;	
 				if (networkView.isMine){
 					GameObject.Find ("NetworkManager").GetComponent<mainmenu>().PlayerAnswerRecord[Currentquestion] = 1;
